@@ -34,9 +34,9 @@ namespace SevenZip
         {
             // Password starts empty rather than null, so readers can use it without a null check.
             Password = "";
-            // Cancel starts as true, so processing stops unless a handler explicitly sets it to
-            // false; a handler that only fills in Password still cancels.
-            Cancel = true;
+            // Cancel starts as false, so a handler that only fills in Password lets processing
+            // go on; it stops only when a handler sets Cancel to true.
+            Cancel = false;
         }
 
         /// <summary>
