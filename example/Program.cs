@@ -56,6 +56,7 @@ namespace Example
         private static void Print(string name, IArchiveSourceProvider provider, int entries)
         {
             Console.WriteLine($"{name}: {provider.ActualFilesCount} files, {provider.BytesCount} bytes");
+            var buffer = new byte[4096];
             for (uint i = 0; i < entries; i++)
             {
                 Console.Write($"  {provider.GetPath(i)} directory={provider.IsDirectory(i)} " +
@@ -66,7 +67,6 @@ namespace Example
                     Console.WriteLine("no stream");
                     continue;
                 }
-                var buffer = new byte[4096];
                 long total = 0;
                 for (int read; (read = wrapper.Read(buffer, buffer.Length)) > 0; )
                 {
