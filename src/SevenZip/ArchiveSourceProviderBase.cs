@@ -435,14 +435,14 @@ namespace SevenZip
             streamDict.Values.CopyTo(_streams, 0);
             _entries = new string[streamDict.Count];
             streamDict.Keys.CopyTo(_entries, 0);
-            // The count includes null streams, which stand for directories.
-            _actualFilesCount = streamDict.Count;
             foreach (Stream strm in _streams)
             {
-                // Null streams add no bytes. A stream whose Length is unsupported throws here.
+                // Null streams stand for directories: they add no bytes and are not counted as
+                // files. A stream whose Length is unsupported throws here.
                 if (strm != null)
                 {
                     _bytesCount += strm.Length;
+                    _actualFilesCount++;
                 }
             }
         }
