@@ -75,9 +75,9 @@ namespace RangeCoding
 		private long startPosition;
 		private Stream stream;
 	
-	    public void SetStream(Stream e)
+	    public void SetStream(Stream outStream)
 	    {
-	        stream = e;
+	        stream = outStream;
 	    }
 
 	    public void ReleaseStream()
@@ -137,13 +137,13 @@ namespace RangeCoding
 	        Low = (uint)Low << 8;
 	    }
 
-	    public void EncodeDirectBits(uint e, int o)
+	    public void EncodeDirectBits(uint value, int bitCount)
 	    {
-	        // Bits go out most significant first, and an o of zero or less writes nothing.
-	        for (int num = o - 1; num >= 0; num--)
+	        // Bits go out most significant first, and a bitCount of zero or less writes nothing.
+	        for (int bit = bitCount - 1; bit >= 0; bit--)
 	        {
 	            Range >>= 1;
-	            if (((e >> num) & 1u) == 1)
+	            if (((value >> bit) & 1u) == 1)
 	            {
 	                Low += Range;
 	            }
