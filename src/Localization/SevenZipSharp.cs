@@ -115,10 +115,9 @@ namespace RangeCoding
 	    {
 	        // A byte is written only once no later carry can change it: either the top byte of the
 	        // low 32 bits is below 0xFF, or a carry into bit 32 has already happened.
-	        if ((uint)Low < 4278190080u || (int)(Low >> 32) == 1)
+	        if ((uint)Low < 4278190080u || (Low >> 32) == 1)
 	        {
 	            byte b = cache;
-	            uint num;
 	            do
 	            {
 	                // The carry (0 or 1) is added to the cached byte and to each pending 0xFF,
@@ -126,9 +125,8 @@ namespace RangeCoding
 	                // 13 00 00.
 	                stream.WriteByte((byte)(b + (Low >> 32)));
 	                b = byte.MaxValue;
-	                cacheSize = (num = cacheSize - 1u);
 	            }
-	            while (num != 0);
+	            while (--cacheSize != 0);
 	            cache = (byte)(Low >> 24);
 	        }
 	        cacheSize++;
