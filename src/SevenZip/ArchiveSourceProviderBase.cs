@@ -212,10 +212,7 @@ namespace SevenZip
         /// <returns>File path.</returns>
         public override string GetPath(uint index)
         {
-            string path = null;
-            FileInfo file = _files[index];
-            path = file.Name;
-            return path;
+            return _files[index].Name;
         }
 
         /// <summary>
